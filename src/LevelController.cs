@@ -156,7 +156,10 @@ public class LevelController : MonoBehaviour
     IEnumerator DisplayBreakAds()
     {
         yield return new WaitForSeconds(1);
-
+        if (Advertisement.IsReady())
+        {
+            Advertisement.Show();
+        }
     }
     private void OnCollisionEnter(Collision collision)
     {
