@@ -58,7 +58,7 @@ public static class Scenes
         garage.frontStickers = Parts("frontSticker", garage.transform, 3);
         AddButton("Rate", items, menu.OpenStorePage);
         AddButton("MoreGames", items, menu.MoreGames);
-        AddButton("Play", items, () => menu.LoadScene(1));
+        AddButton("Play", menu.transform, () => menu.LoadScene(1));
         AddButton("Garage", items, garage.DisableMenuItems).onClick.AddListener(() => garage.gameObject.SetActive(true));
 
         LoadLevelSelect levels = Add<LoadLevelSelect>("Levels", items);

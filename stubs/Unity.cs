@@ -29,6 +29,23 @@ namespace UnityEngine
                 if (go.activeInHierarchy)
                     go.Awaken();
             }
+            // Unity runs Start before the scene's first frame takes input.
+            StartAll();
+        }
+
+        static List<MonoBehaviour> Active() =>
+            objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
+
+        static void StartAll()
+        {
+            foreach (MonoBehaviour b in Active())
+            {
+                if (!b.started)
+                {
+                    b.started = true;
+                    b.Call("Start");
+                }
+            }
         }
 
         public static void Frame()
@@ -39,15 +56,9 @@ namespace UnityEngine
                 loadingOp.isDone = true;
                 pending = loadingOp.scene;
             }
-            foreach (MonoBehaviour b in objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>().ToList())
-            {
-                if (!b.started)
-                {
-                    b.started = true;
-                    b.Call("Start");
-                }
+            StartAll();
+            foreach (MonoBehaviour b in Active())
                 b.Call("Update");
-            }
             foreach (Routine r in routines.ToList())
             {
                 if (Time.time >= r.resume)
