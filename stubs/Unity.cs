@@ -282,9 +282,7 @@ namespace UnityEngine
 
     public class RectTransform : Transform { }
 
-    public class Behaviour : Component { }
-
-    public class MonoBehaviour : Behaviour
+    public class MonoBehaviour : Component
     {
         internal bool awoken, started;
 
