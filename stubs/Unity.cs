@@ -82,9 +82,7 @@ namespace UnityEngine
         public static void Reset()
         {
             PlayerPrefs.DeleteAll();
-            Input.pressed = KeyCode.None;
             pending = -1;
-            Time.frame = 0;
             Load(0);
         }
 
