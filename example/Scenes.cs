@@ -55,7 +55,7 @@ public static class Scenes
         garage.spoilers = Parts("spoiler", garage.transform, 4);
         garage.tires = Parts("tire", garage.transform, 5);
         garage.sideStickers = Parts("sideSticker", garage.transform, 5);
-        garage.frontStickers = Parts("frontSticker", garage.transform, 3);
+        garage.frontStickers = Parts("frontSticker", garage.transform, 5);
         AddButton("Rate", items, menu.OpenStorePage);
         AddButton("MoreGames", items, menu.MoreGames);
         AddButton("Play", menu.transform, () => menu.LoadScene(1));

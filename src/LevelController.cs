@@ -85,15 +85,15 @@ public class LevelController : MonoBehaviour
         }
     }
     /// <summary>
-    /// Pays watchBonus into the saved "totalMoney" before loading build index currentLevel + 1; on
-    /// the last scene in the build that index does not exist.
+    /// Pays watchBonus into the saved "totalMoney" before loading build index currentLevel + 1; the
+    /// last scene in the build goes back to the menu.
     /// </summary>
     public void LoadNextLevel()
     {
         print(watchBonus);
         PlayerPrefs.SetInt("totalMoney", PlayerPrefs.GetInt("totalMoney") + watchBonus);
         loading.gameObject.SetActive(true);
-        SceneManager.LoadScene(currentLevel + 1);
+        SceneManager.LoadScene((currentLevel + 1) % SceneManager.sceneCountInBuildSettings);
     }
     // Update is called once per frame
     void Update()

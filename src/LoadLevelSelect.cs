@@ -36,7 +36,7 @@ public class LoadLevelSelect : MonoBehaviour
                     loading.gameObject.SetActive(true);
                     SceneManager.LoadScene(currLevelTemp);
                 }
-                else if (PlayerPrefs.GetInt("totalMoney")>1000)
+                else if (PlayerPrefs.GetInt("totalMoney")>=1000)
                 {
                     PlayerPrefs.SetInt("totalMoney", PlayerPrefs.GetInt("totalMoney") - 1000);
                     print(currLevelTemp);

@@ -51,6 +51,14 @@ public class MenuDisplayController : MonoBehaviour
                 sideStickers.GetChild(i).GetChild(0).gameObject.SetActive(false);
             }
         }
+        for (int i = 3; i < frontStickers.childCount; i++)
+        {
+            if (PlayerPrefs.GetInt("frontSticker" + i) == 1)
+            {
+                frontStickers.GetChild(i).GetComponent<Button>().interactable = true;
+                frontStickers.GetChild(i).GetChild(0).gameObject.SetActive(false);
+            }
+        }
 
     }
     void CheckTires()

@@ -85,7 +85,8 @@ public class ObjectiveController : MonoBehaviour
         else
         {
             // Picks the first quest in list order not yet marked done; if every quest is done,
-            // currentDriftQuest keeps its old value, which may be null.
+            // no quest is offered.
+            currentDriftQuest = null;
             foreach (QuestScriptableObject quest in driftQuests)
             {
                 if (PlayerPrefs.GetInt("driftQ" + quest.id) == 0)
@@ -96,6 +97,8 @@ public class ObjectiveController : MonoBehaviour
             }
 
             driftCompleteUI.DOFade(0, 0f);
+            if (currentDriftQuest == null)
+                return;
             driftQuestUI.GetComponent<CanvasGroup>().DOFade(1, .2f);
             driftQuestUI.GetComponent<Text>().text = currentDriftQuest.front_desc;
             driftQuestUI.GetChild(1).GetComponent<Text>().text = currentDriftQuest.requiredAmount.ToString("0.0");
@@ -116,6 +119,7 @@ public class ObjectiveController : MonoBehaviour
         }
         else
         {
+            currentDriveQuest = null;
             foreach (QuestScriptableObject quest in driveQuests)
             {
                 if (PlayerPrefs.GetInt("driveQ" + quest.id) == 0)
@@ -126,6 +130,8 @@ public class ObjectiveController : MonoBehaviour
             }
 
             driveCompleteUI.DOFade(0, 0f);
+            if (currentDriveQuest == null)
+                return;
             driveQuestUI.GetComponent<CanvasGroup>().DOFade(1, .2f);
             driveQuestUI.GetComponent<Text>().text = currentDriveQuest.front_desc;
             driveQuestUI.GetChild(1).GetComponent<Text>().text = currentDriveQuest.requiredAmount.ToString("0.0");
@@ -141,7 +147,7 @@ public class ObjectiveController : MonoBehaviour
     /// </summary>
     public void UpdateDriveAmount(float distanceNow)
     {
-        if(!driveTimerStarted)
+        if(!driveTimerStarted && currentDriveQuest != null)
         {
             driveRequiredAmount -= distanceNow;
             driveQuestUI.GetChild(1).GetComponent<Text>().text = driveRequiredAmount.ToString("0.0");
@@ -219,6 +225,8 @@ public class ObjectiveController : MonoBehaviour
     }
     public void CompleteCurrentDriftQuest()
     {
+        if (currentDriftQuest == null)
+            return;
         PlayerPrefs.SetString("driftCompleteTime", System.DateTime.Now.ToString());
         PlayerPrefs.SetInt("driftQ" + currentDriftQuest.id, 1);
         PlayerPrefs.SetInt(currentDriftQuest.prizeObj.prefName, 1);
@@ -230,7 +238,7 @@ public class ObjectiveController : MonoBehaviour
         driftCompleteUI.transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<Image>().sprite = currentDriftQuest.prizeObj.prizeImg;
     }
     /// <summary>
-    /// Completes both quests at once; the drift one reads currentDriftQuest without a null check.
+    /// Completes both current quests at once; one that is not offered is skipped.
     /// </summary>
     public void FakeCompleteDrift()
     {

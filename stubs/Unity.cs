@@ -75,7 +75,7 @@ namespace UnityEngine
 
         public static void Run(float seconds)
         {
-            for (float t = 0; t < seconds - 0.001f; t += Time.deltaTime)
+            for (int frames = (int)Math.Round(seconds / Time.deltaTime); frames > 0; frames--)
                 Frame();
         }
 
@@ -338,6 +338,8 @@ namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
+        public static int sceneCountInBuildSettings => Engine.scenes.Length;
+
         public static void LoadScene(int index)
         {
             if (index < 0 || index >= Engine.scenes.Length)

@@ -69,12 +69,14 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void NextOnTheLastLevelLoadsNothing()
+    public void NextOnTheLastLevelPaysAndGoesToTheMenu()
     {
         PlayerPrefs.SetInt("level3unlocked", 1);
-        Play("click Level3", "enter Ender1", "enter Ender2", "enter Ender3", "enter Ender4", "click Next");
-        Assert.Equal(3, Application.loadedLevel);
-        Assert.NotNull(Find("Next"));
+        Play("click Level3", "enter Ender1", "enter Ender2", "enter Ender3", "enter Ender4");
+        int total = int.Parse(TextOf("Total"));
+        Play("click Next");
+        Assert.Equal(total, Pref("totalMoney"));
+        Assert.Equal(0, Application.loadedLevel);
     }
 
     [Fact]

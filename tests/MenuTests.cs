@@ -12,22 +12,22 @@ public class MenuTests : GameTest
         Assert.Equal("LEVEL 2", TextOf("Level2Name"));
         Assert.Equal("PLAY", TextOf("Level1State"));
         Assert.Equal("LOCKED   (1000)", TextOf("Level2State"));
-        PlayerPrefs.SetInt("totalMoney", 1500);
+        PlayerPrefs.SetInt("totalMoney", 1000);
         Play("click Level2");
         Assert.Equal("PLAY", TextOf("Level2State"));
         Assert.Equal(Color.green, Find("Level2StateImage").GetComponent<Image>().color);
-        Assert.Equal("500", TextOf("TotalMoney"));
+        Assert.Equal("0", TextOf("TotalMoney"));
         Play("click Level2");
         Assert.Equal(2, Application.loadedLevel);
     }
 
     [Fact]
-    public void ALockedLevelNeedsMoreThan1000()
+    public void ALockedLevelNeeds1000()
     {
-        PlayerPrefs.SetInt("totalMoney", 1000);
+        PlayerPrefs.SetInt("totalMoney", 999);
         Play("click Level2");
         Assert.Equal("LOCKED   (1000)", TextOf("Level2State"));
-        Assert.Equal(1000, Pref("totalMoney"));
+        Assert.Equal(999, Pref("totalMoney"));
         Assert.Equal(0, Application.loadedLevel);
     }
 

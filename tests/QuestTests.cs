@@ -53,11 +53,32 @@ public class QuestTests : GameTest
         Play("click Level1", "wait 1");
         Assert.Equal(1, Alpha("DriveComplete"));
         Assert.StartsWith("19:5", TextOf("DriveCompleteTimer"));
+        Play("drive 10");
+        Assert.Equal("", TextOf("DriveQuestAmount"));
         PlayerPrefs.SetString("driveCompleteTime", DateTime.Now.AddSeconds(-1800).ToString());
         Play("key escape", "click Level1", "wait 1");
         Assert.Equal(0, Alpha("DriveComplete"));
         Assert.Equal(1, Alpha("DriveQuest"));
         Assert.Equal("1000.0", TextOf("DriveQuestAmount"));
+    }
+
+    [Fact]
+    public void NoQuestIsOfferedOnceAllAreDone()
+    {
+        PlayerPrefs.SetInt("driftQ1", 1);
+        PlayerPrefs.SetInt("driftQ2", 1);
+        PlayerPrefs.SetInt("driveQ1", 1);
+        Play("click Level1");
+        Assert.Equal(0, Alpha("DriftQuest"));
+        Assert.Equal("DRIVE", TextOf("DriveQuest"));
+        Play("drive 1000");
+        string done = DateTime.Now.AddSeconds(-1800).ToString();
+        PlayerPrefs.SetString("driveCompleteTime", done);
+        Play("wait 1800");
+        Assert.Equal(0, Alpha("DriveQuest"));
+        Play("drive 1000", "click FakeComplete");
+        Assert.Equal(done, PlayerPrefs.GetString("driveCompleteTime"));
+        Assert.Equal("0.0", TextOf("DriveQuestAmount"));
     }
 
     [Fact]
