@@ -58,19 +58,16 @@ public class ObjectiveController : MonoBehaviour
                 return 0;
             else time = PlayerPrefs.GetString("driveCompleteTime");
         }
-        DateTime player = System.DateTime.Now;
+        DateTime now = System.DateTime.Now;
         // The stored time is written with DateTime.Now.ToString() and parsed back with the current
         // culture, so both must use the same format.
-        DateTime server = DateTime.Parse(time);
+        DateTime completeTime = DateTime.Parse(time);
 
-        TimeSpan difference = player.Subtract(server);
+        TimeSpan difference = now.Subtract(completeTime);
         double seconds = difference.TotalSeconds;
 
 
-        int tempDriftTimer = 1800 - (int)seconds;
-      
-
-        return tempDriftTimer;
+        return 1800 - (int)seconds;
 
     }
     void AssignDriftQuest()
