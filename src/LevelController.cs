@@ -69,9 +69,9 @@ public class LevelController : MonoBehaviour
     /// Only a fully watched ad doubles the payout; skipped or failed results leave watchBonus at
     /// the single total.
     /// </summary>
-    void HandleShowResult(ShowResult obj)
+    void HandleShowResult(ShowResult result)
     {
-        switch (obj)
+        switch (result)
         {
             case ShowResult.Finished:
                 {
@@ -79,7 +79,7 @@ public class LevelController : MonoBehaviour
                     // Child 1 of the panel is assumed to hold the Text showing the doubled amount,
                     // e.g. a total of 650 shows "=1300".
                     watchTotalPanel.transform.GetChild(1).GetComponent<Text>().text = "=" + (totalBonus * 2).ToString();
-                    watchBonus = (totalBonus * 2);
+                    watchBonus = totalBonus * 2;
                     break;
                 }
         }
@@ -145,8 +145,7 @@ public class LevelController : MonoBehaviour
                 timeBonusT.text = timeBonus.ToString();
                 totalBonus = levelBonus + speedBonus + timeBonus;
                 watchBonus = totalBonus;
-                // Shows the same value stored in totalBonus just above.
-                totalT.text = (levelBonus + speedBonus + timeBonus).ToString();
+                totalT.text = totalBonus.ToString();
                 // Unlocks the following level in saved prefs even if the player never presses
                 // "next".
                 PlayerPrefs.SetInt("level" + (currentLevel + 1) + "unlocked", 1);
