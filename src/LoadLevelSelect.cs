@@ -27,8 +27,8 @@ public class LoadLevelSelect : MonoBehaviour
             int currLevelTemp = lvl;
             Text btnText = t.GetChild(2).GetChild(0).GetComponent<Text>();
             Image btnImg = t.GetChild(2).GetComponent<Image>();
-            Text name = t.GetChild(1).GetComponent<Text>();
-            name.text = "LEVEL "+ lvl;
+            Text nameText = t.GetChild(1).GetComponent<Text>();
+            nameText.text = "LEVEL "+ lvl;
             t.GetComponent<Button>().onClick.AddListener(delegate
             {
                 if (PlayerPrefs.GetInt("level" + currLevelTemp + "unlocked") == 1)
